@@ -78,6 +78,7 @@ public class PlayerController : MonoBehaviour
         if(other.gameObject.tag == "CubeItem")
         {
             Debug.Log("Enemy attacking");
+            takeDamage();
         }
         if (other.gameObject.tag == "Spaceship")
         {
