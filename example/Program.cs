@@ -36,7 +36,7 @@ public static class Example
     static void Level()
     {
         Music();
-        var bar = Make("HealthBar", new Vector3()).AddComponent<HealthBar>();
+        var bar = new GameObject().AddComponent<HealthBar>();
         bar.slider = bar.gameObject.AddComponent<Slider>();
         bar.fill = bar.gameObject.AddComponent<Image>();
         bar.gradient = new Gradient { colorKeys = new[] { new GradientColorKey(Color.red, 0), new GradientColorKey(Color.green, 1) } };

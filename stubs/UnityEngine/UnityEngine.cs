@@ -284,15 +284,10 @@ public class Animator : Component
 public class LineRenderer : Behaviour
 {
     readonly Vector3[] positions = new Vector3[2];
-    public float startWidth, endWidth;
+    public float startWidth;
     public void SetPosition(int index, Vector3 position) => positions[index] = position;
     public Vector3 GetPosition(int index) => positions[index];
-
-    public void SetWidth(float start, float end)
-    {
-        startWidth = start;
-        endWidth = end;
-    }
+    public void SetWidth(float start, float end) => startWidth = start;
 }
 
 public record struct Color(float r, float g, float b, float a = 1)
