@@ -144,17 +144,17 @@ public record WaitForSeconds(float seconds);
 public class Transform : Component
 {
     public Vector3 position;
-    N.Quaternion rotation = N.Quaternion.Identity;
+    Quaternion rotation = Quaternion.Euler(0, 0, 0);
 
     public Vector3 forward => TransformDirection(new Vector3(0, 0, 1));
-    public Vector3 TransformDirection(Vector3 direction) => new(N.Vector3.Transform(direction.n, rotation));
-    public void Rotate(float xAngle, float yAngle, float zAngle) => rotation *= Quaternion.Euler(xAngle, yAngle, zAngle).q;
+    public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
+    public void Rotate(float xAngle, float yAngle, float zAngle) => rotation.q *= Quaternion.Euler(xAngle, yAngle, zAngle).q;
     public void LookAt(Transform target) => LookAt(target.position);
 
     public void LookAt(Vector3 worldPosition)
     {
         var d = N.Vector3.Normalize((worldPosition - position).n);
-        rotation = Quaternion.Euler(-MathF.Asin(d.Y) / Quaternion.Radians, MathF.Atan2(d.X, d.Z) / Quaternion.Radians, 0).q;
+        rotation = Quaternion.Euler(-MathF.Asin(d.Y) / Quaternion.Radians, MathF.Atan2(d.X, d.Z) / Quaternion.Radians, 0);
     }
 }
 
