@@ -15,9 +15,8 @@ public class CountdownTimer : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Keeps counting below zero; nothing here stops the timer at 0.
         currentTime -= 1 * Time.deltaTime;
-        // Shows the raw seconds, not minutes and seconds.
-        countdownText.text = currentTime.ToString("0:00");
+        if (currentTime < 0) currentTime = 0;
+        countdownText.text = $"{(int)currentTime / 60}:{(int)currentTime % 60:00}";
     }
 }

@@ -163,13 +163,13 @@ public class GameTests
     }
 
     [Fact]
-    public void TheCountdownFallsByFrameTime()
+    public void TheCountdownFallsByFrameTimeInMinutesAndSeconds()
     {
         Begin();
         var text = Object.FindObjectOfType<CountdownTimer>().countdownText;
-        Assert.Equal("1:00", text.text);
-        Until(62);
-        Assert.Equal("0:99", text.text);
+        Assert.Equal("1:39", text.text);
+        Until(2120);
+        Assert.Equal("1:04", text.text);
     }
 
     [Fact]
