@@ -87,7 +87,7 @@ public class PlayerController : MonoBehaviour
         if (other.gameObject.tag == "Health")
         {
             // Pickups are left in the scene at max health so they can be taken later.
-            if(health < 5)
+            if(health < MAX_HEALTH)
             {
                 other.gameObject.SetActive(false);
                 IncreaseHealth();
