@@ -11,7 +11,7 @@ public class GameController : MonoBehaviour
     {
         // Expects exactly one object tagged "Spaceship" in the scene; without one, Update throws.
         spaceship = GameObject.FindGameObjectWithTag("Spaceship");
-        launchText.GetComponent<TextMeshProUGUI>().enabled = false;
+        launchText.enabled = false;
     }
 
     // Update is called once per frame
@@ -20,11 +20,11 @@ public class GameController : MonoBehaviour
         // Polls every frame so the launch prompt shows only while the player touches the ship.
         if (spaceship.GetComponent<Spaceship>().canTakeOff())
         {
-            launchText.GetComponent<TextMeshProUGUI>().enabled = true;
+            launchText.enabled = true;
         }
         else
         {
-            launchText.GetComponent<TextMeshProUGUI>().enabled = false;
+            launchText.enabled = false;
         }
     }
 }
